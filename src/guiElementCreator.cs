@@ -121,7 +121,7 @@ internal class guiElementCreator : MonoBehaviour
                                                    wndR1 + "sw/" + windowSize.x + "f,sh/" + windowSize.y + "f,sw/" + windowSize.width + "f,sh/" + windowSize.height + "f);\n \n" +
                                                    wndStart + "\"Simple Window\"" + wndEnd + "\n\n" +
                                                    "void window(int winID) {\n" + currentStart +
-                             currentSizeW + ER.x.ToString() + "f," + currentSizeH + ER.y.ToString() + "f," + currentSizeW + ER.width.ToString() + "f," + currentSizeH + ER.height.ToString() + "f)," + currentEnd + "\n" + wndEnd);
+                             currentSizeW + ER.x.ToString() + "f," + currentSizeH + ER.y.ToString() + "f," + currentSizeW + ER.width.ToString() + "f," + currentSizeH + ER.height.ToString() + "f)," + currentEnd + "\n}");
             }
             else
             {
