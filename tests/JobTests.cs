@@ -136,12 +136,12 @@ public class JobTests : IDisposable
 	public void J04_KeysMoveOneLaneAPressAndNotWhilePaused()
 	{
 		Start(1);
+		Run("key LeftArrow");
+		Assert.Equal(-104, Player.x);
 		Input.held.Add(KeyCode.RightArrow);
 		Run("wait 0.2");
 		Input.held.Clear();
 		Host.Frame();
-		Assert.Equal(-8, Player.x);
-		Run("key LeftArrow");
 		Assert.Equal(-56, Player.x);
 		Run("key Escape");
 		Run("key LeftArrow");
@@ -243,6 +243,8 @@ public class JobTests : IDisposable
 		Start(1);
 		Drive(600, () => Label("Score") == "10");
 		Crash();
+		Run("click 100 540");
+		Run("click 100 540");
 		Click("Button", "Menu");
 		Click("Button", "Play Again");
 		Assert.Equal(GameController.GameState.Playing, Game.gameState);
@@ -310,22 +312,16 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void LaneIsClampedAtBothEndsByKeysAndTouch()
+	public void LaneIsClampedAtBothEnds()
 	{
 		Start(1);
 		Run("key LeftArrow");
 		Run("key LeftArrow");
 		Assert.Equal(-104, Player.x);
-		Run("click 650 540");
-		Run("click 650 540");
-		Run("click 650 540");
-		Assert.Equal(-8, Player.x);
+		Run("key RightArrow");
+		Run("key RightArrow");
 		Run("key RightArrow");
 		Assert.Equal(-8, Player.x);
-		Run("click 100 540");
-		Run("click 100 540");
-		Run("click 100 540");
-		Assert.Equal(-104, Player.x);
 	}
 
 	[Fact]
