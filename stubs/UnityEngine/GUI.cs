@@ -86,8 +86,9 @@ namespace UnityEngine
 
 		public static bool Toggle(Rect position, bool value, string text, GUIStyle style = null)
 		{
-			value ^= Clicked(Place(position));
-			Draw("Toggle", position, value.ToString());
+			Rect r = Place(position);
+			value ^= Clicked(r);
+			drawn.Add(("Toggle", r, value.ToString()));
 			return value;
 		}
 
