@@ -32,7 +32,7 @@ public static class Scenes
 		GameObject spawnPos = new GameObject("spawnPos");
 		spawnPos.transform.position = new Vector3(0, 272);
 		menu mainMenu = new GameObject("menu").AddComponent<menu>();
-		mainMenu.kkk = new GUISkin();
+		mainMenu.skin = new GUISkin();
 		mainMenu.carPrefab = carPrefab;
 		mainMenu.spawnPos = spawnPos.transform;
 	}

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class menu : MonoBehaviour {
 
-	public GUISkin kkk;
+	public GUISkin skin;
 	public GameObject carPrefab;
 	public Transform spawnPos;
 	
@@ -13,10 +13,10 @@ public class menu : MonoBehaviour {
 	/// Starts the background car spawner: one car each second, each destroyed after 5 seconds.
 	/// </summary>
 	void Start () {
-		StartCoroutine(sda());
+		StartCoroutine(SpawnCars());
 	}
 	
-		 IEnumerator sda()  {
+		 IEnumerator SpawnCars()  {
             generate = true;
            
 			 if( generate  ){
@@ -30,7 +30,7 @@ public class menu : MonoBehaviour {
 			
             // Each pass starts a new coroutine instead of looping, so the spawner never stops
             // while this object lives.
-            StartCoroutine(sda());
+            StartCoroutine(SpawnCars());
 		} 
 	
 	// Update is called once per frame
@@ -49,7 +49,7 @@ public class menu : MonoBehaviour {
 		int screenW = Screen.width;
 		int screenH = Screen.height;
 		
-		GUI.skin = kkk;
+		GUI.skin = skin;
 		
 		// The buttons have no text, so the skin artwork is what shows them; scene 1 is the game.
 		if (GUI.Button (new Rect (screenW/1.41f,screenH/2.81f,screenW/4.31f,screenH/7.69f), "")) {
