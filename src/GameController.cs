@@ -198,7 +198,7 @@ public class GameController : MonoBehaviour
 		ResetGame();
 		// The first level-up comes after levelLengthInSeconds and then repeats; scaled time
 		// applies, so pausing delays it.
-		InvokeRepeating("IncreaseDifficulty",(float)levelLengthInSeconds,(float)levelLengthInSeconds);
+		InvokeRepeating("IncreaseDifficulty",levelLengthInSeconds,levelLengthInSeconds);
 
 	}
 	
@@ -226,7 +226,7 @@ public class GameController : MonoBehaviour
 		{
 			canSpawnEnemy = false;
 			GameObject newCar = (GameObject)Instantiate(enemyCarPrefab,Vector3.zero,Quaternion.identity);
-			newCar.transform.position = new Vector3(spawnPositionX[Random.Range(0,spawnPositionX.Length)],nextMultipleOf((int)spawnPositionY,(int)tileSize));
+			newCar.transform.position = new Vector3(spawnPositionX[Random.Range(0,spawnPositionX.Length)],nextMultipleOf(spawnPositionY,tileSize));
 			newCar.transform.parent = gameObjectsParent.transform;
 			carList.Add(newCar);
 		}
