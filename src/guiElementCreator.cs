@@ -44,8 +44,8 @@ internal class guiElementCreator : MonoBehaviour
     private string boxEnd = ");";
 
     //Label
-    private string lebelStart = "GUI.Label(new Rect(";
-    private string lebelEnd = ");";
+    private string labelStart = "GUI.Label(new Rect(";
+    private string labelEnd = ");";
 
     //hslider
     private string hsStart = "float sliderValue = GUI.HorizontalSlider(new Rect(";
@@ -58,7 +58,7 @@ internal class guiElementCreator : MonoBehaviour
     float vsTest = 1;
 
     //Window
-    private string wndR1 = "private Rect windowRect = new Rect(";
+    private string wndRectStart = "private Rect windowRect = new Rect(";
 
     private string wndStart = "if(showWindow) {windowRect = GUI.Window (0, windowRect, window,";
     private string wndEnd = ");}";
@@ -118,7 +118,7 @@ internal class guiElementCreator : MonoBehaviour
             {
                 GUI.TextArea(new Rect(0, 0, windowRect2.width, windowRect2.height), "private bool showWindow = false;\n " +
                                                    "\n" +
-                                                   wndR1 + "sw/" + windowSize.x + "f,sh/" + windowSize.y + "f,sw/" + windowSize.width + "f,sh/" + windowSize.height + "f);\n \n" +
+                                                   wndRectStart + "sw/" + windowSize.x + "f,sh/" + windowSize.y + "f,sw/" + windowSize.width + "f,sh/" + windowSize.height + "f);\n \n" +
                                                    wndStart + "\"Simple Window\"" + wndEnd + "\n\n" +
                                                    "void window(int winID) {\n" + currentStart +
                              currentSizeW + ER.x.ToString() + "f," + currentSizeH + ER.y.ToString() + "f," + currentSizeW + ER.width.ToString() + "f," + currentSizeH + ER.height.ToString() + "f)," + currentEnd + "\n}");
@@ -127,7 +127,7 @@ internal class guiElementCreator : MonoBehaviour
             {
                 GUI.TextArea(new Rect(0, 0, windowRect2.width, windowRect2.height), "private bool showWindow = false;\n " +
                                                    "\n" +
-                                                   wndR1 + "sw/" + windowSize.x + "f,sh/" + windowSize.y + "f,sw/" + windowSize.width + "f,sh/" + windowSize.height + "f);\n \n" +
+                                                   wndRectStart + "sw/" + windowSize.x + "f,sh/" + windowSize.y + "f,sw/" + windowSize.width + "f,sh/" + windowSize.height + "f);\n \n" +
                                                    wndStart + "\"Simple Window\"" + wndEnd + "\n\n" +
                                                    "void window(int winID) {\n" + currentStart +
                                  currentSizeW + ER.x.ToString() + "f," + currentSizeH + ER.y.ToString() + "f," + currentSizeW + ER.width.ToString() + "f," + currentSizeH + ER.height.ToString() + "f),\"" + elementText + "\"" + currentEnd + "\n}");
@@ -141,7 +141,7 @@ internal class guiElementCreator : MonoBehaviour
         else if (ElementType == Types.Window)
         {
             GUI.TextArea(new Rect(0, 0, windowRect2.width, windowRect2.height), "private bool showWindow = false;\n \n" +
-                                                  wndR1 + currentSizeW + ER.x.ToString() + "f," + currentSizeH + ER.y.ToString() + "f," + currentSizeW + ER.width.ToString() + "f," + currentSizeH + ER.height.ToString() + "f); \n \n" +
+                                                  wndRectStart + currentSizeW + ER.x.ToString() + "f," + currentSizeH + ER.y.ToString() + "f," + currentSizeW + ER.width.ToString() + "f," + currentSizeH + ER.height.ToString() + "f); \n \n" +
                                                   currentStart + "\"" + elementText + "\"" + currentEnd + "\n\n" + "void window(int winID) { \n    //All windows elements goes here\n}");
         }
         else
@@ -182,8 +182,8 @@ internal class guiElementCreator : MonoBehaviour
             }
             else if (ElementType == Types.Label)
             {
-                currentStart = lebelStart;
-                currentEnd = lebelEnd;
+                currentStart = labelStart;
+                currentEnd = labelEnd;
 
                 GUI.Label(new Rect(sw / ER.x, sh / ER.y, sw / ER.width, sh / ER.height), elementText);
             }
@@ -244,8 +244,8 @@ internal class guiElementCreator : MonoBehaviour
         }
         else if (ElementType == Types.Label)
         {
-            currentStart = lebelStart;
-            currentEnd = lebelEnd;
+            currentStart = labelStart;
+            currentEnd = labelEnd;
 
             GUI.Label(new Rect(ww / ER.x, wh / ER.y, ww / ER.width, wh / ER.height), elementText);
         }
